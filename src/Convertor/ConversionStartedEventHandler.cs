@@ -1,0 +1,36 @@
+using System;
+
+namespace Convertor
+{
+	/// <summary>	
+	/// Event used when song conversion starts. Gives client an opportunity 
+	/// to show a ProgressBar
+	/// </summary>
+	public class ConversionStartedEventArgs : EventArgs
+	{
+		private int progressMin;
+		private int progressMax;
+
+		public ConversionStartedEventArgs(int min, int max)
+		{
+			progressMin = min;
+			progressMax = max;
+		}
+
+		public int Min
+		{
+			get
+			{
+				return progressMin;
+			}
+		}
+
+		public int Max
+		{
+			get
+			{
+				return progressMax;
+			}
+		}
+	}
+}
