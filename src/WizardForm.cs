@@ -8,6 +8,11 @@ using Gui.Wizard;
 
 namespace Convertor.UI
 {
+	/// <summary>
+	/// Runs a conversion in the background.
+	/// </summary>
+	public delegate void AsyncConversionDelegate();
+
 	public class WizardForm : System.Windows.Forms.Form
 	{
 		private Gui.Wizard.Wizard wizard1;

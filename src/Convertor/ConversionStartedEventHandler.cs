@@ -2,6 +2,11 @@ using System;
 
 namespace Convertor
 {
+	/// <summary>
+	/// Handles the start of a conversion.
+	/// </summary>
+	public delegate void ConversionStartedEventHandler(object sender, ConversionStartedEventArgs e);
+
 	/// <summary>	
 	/// Event used when song conversion starts. Gives client an opportunity 
 	/// to show a ProgressBar
