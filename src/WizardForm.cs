@@ -544,11 +544,21 @@ namespace Convertor.UI
 
 		public void ConversionStarted(object sender, Convertor.ConversionStartedEventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new Convertor.ConversionStartedEventHandler(ConversionStarted), new object[] { sender, e });
+				return;
+			}
 			progressBar.Value = progressBar.Minimum = e.Min;
 			progressBar.Maximum = e.Max;
 		}
 		public void ConversionProgress(object sender, Convertor.ConversionProgressEventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new Convertor.ConversionProgressEventHandler(ConversionProgress), new object[] { sender, e });
+				return;
+			}
 			if (e.Increment <= progressBar.Maximum - progressBar.Value)
 			{
 				progressBar.Value += e.Increment;
@@ -556,6 +566,12 @@ namespace Convertor.UI
 		}
 		public void AsyncConversionFinished(IAsyncResult res)
 		{
+			// the callback comes on a pool thread; finish on the form's own thread
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new AsyncCallback(AsyncConversionFinished), new object[] { res });
+				return;
+			}
 			AsyncConversionDelegate d = (AsyncConversionDelegate)res.AsyncState;
 			try 
 			{

@@ -53,10 +53,15 @@ namespace Convertor.Tests
 		public void ConvertsUtf16AndUtf8SongLists(bool utf16)
 		{
 			Encoding encoding = utf16 ? Encoding.Unicode : new UTF8Encoding(false);
-			TabSepConvertor convertor = new TabSepConvertor(SongList.Write(encoding, SongList.Lines));
+			FileInfo songList = SongList.Write(encoding, SongList.Lines);
+			TabSepConvertor convertor = new TabSepConvertor(songList);
 			FileInfo m3u = new FileInfo(Path.GetTempFileName());
 
-			convertor.Convert();
+			// another program may have the song list open for reading
+			using (songList.OpenRead())
+			{
+				convertor.Convert();
+			}
 			convertor.SaveOutput(m3u);
 
 			Assert.Equal(SongList.M3u, File.ReadAllLines(m3u.FullName));

@@ -15,6 +15,8 @@ namespace Convertor.Tests
 		{
 			FileInfo songList = SongList.Write(Encoding.Unicode, SongList.Lines);
 			string m3u = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".m3u");
+			// the conversion runs in the background; its results must reach the form on the form's own thread
+			Control.CheckForIllegalCrossThreadCalls = true;
 			WizardForm form = new WizardForm();
 			form.Show();
 			Button next = (Button)form.Controls.Find("nextButton", true)[0];

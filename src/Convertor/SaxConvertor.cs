@@ -78,10 +78,11 @@ namespace Convertor
 			catch (XmlException xmlE)
 			{
 				Console.WriteLine("error occured: " + xmlE.Message);
+				throw new ConvertorException(xmlE.Message, xmlE);
 			}
 			finally
 			{
-				m3u.Flush();
+				m3u.Close();
 			}
 		}
 

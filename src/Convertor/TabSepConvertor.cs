@@ -58,7 +58,7 @@ namespace Convertor
 			{
 				// set up tab separate file and output writer
 				Encoding encoding = getEncoding(songlist);
-				fs = new FileStream(songlist.FullName, FileMode.Open);
+				fs = new FileStream(songlist.FullName, FileMode.Open, FileAccess.Read);
 				reader = new StreamReader(fs, encoding);			
 
 				// fire ConversionStarted event, client can show a ProgressBar
@@ -185,7 +185,7 @@ namespace Convertor
 		/// <param name="encoding">type of encoding to check for</param>
 		private bool isEncodedAs(FileInfo songlist, Encoding encoding) 
 		{
-			FileStream fs = new FileStream(songlist.FullName, FileMode.Open);
+			FileStream fs = new FileStream(songlist.FullName, FileMode.Open, FileAccess.Read);
 			StreamReader reader = new StreamReader(fs, encoding);
 			string line = reader.ReadLine();
 			fs.Close();

@@ -48,13 +48,7 @@ namespace Gui.Wizard
 		public bool NextEnabled
 		{
 			get { return this.nextButton.Enabled; }
-			set
-			{
-				if (this.InvokeRequired)
-					this.BeginInvoke(new MethodInvoker(delegate { this.NextEnabled = value; }));
-				else
-					this.nextButton.Enabled = value;
-			}
+			set { this.nextButton.Enabled = value; }
 		}
 
 		public bool BackEnabled
@@ -68,11 +62,6 @@ namespace Gui.Wizard
 		/// </summary>
 		public void Back()
 		{
-			if (this.InvokeRequired)
-			{
-				this.BeginInvoke(new MethodInvoker(this.Back));
-				return;
-			}
 			WizardPage page = this.pages[this.pages.IndexOf(this.current) - 1];
 			this.ActivatePage(page);
 			page.OnShowFromBack();
