@@ -8,7 +8,7 @@ namespace Convertor
 	public delegate void ConversionProgressEventHandler(object sender, ConversionProgressEventArgs e);
 
 	/// <summary>
-	/// Passed to clients when the SongWizard is performinging a conversion,
+	/// Passed to clients when the SongWizard is performing a conversion,
 	/// it indicates the number of characters processed since the 
 	/// last event and is used to set the progressBar indicator.
 	/// </summary>
